@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Vehicle picker screen. It stores the chosen vehicle in a static field and then moves on to the
-/// level picker.
+/// Vehicle picker screen. It stores the chosen vehicle in Vechicle_Selection.vehicle_index, which
+/// SmoothFollow reads to pick the vehicle to drive, and then moves on to the level picker.
 /// </summary>
 [Serializable]
 public class CarSelection : MonoBehaviour
@@ -11,8 +11,8 @@ public class CarSelection : MonoBehaviour
     private int w;
     private int h;
     /// <summary>
-    /// Static, so the choice survives scene loads and other scenes can read it. It stays 1 (the
-    /// first vehicle) if the player never opens this screen. Valid values are 1 to 3.
+    /// The last choice made on this screen, 1 to 3, the same number as Vechicle_Selection.vehicle_index:
+    /// 1 vego, 2 the armed buggy (GunTruck), 3 DosserTruck. It stays 1 until a choice is made.
     /// </summary>
     public static int Vehicle_Index = 1;
     public GUIStyle mCarsSelectionBgStyle;
@@ -57,22 +57,22 @@ public class CarSelection : MonoBehaviour
         if (GUI.Button(new Rect(w * 0.12f, h * 0.18f, w * mVehicleWidth, h * mVehicleHeight), string.Empty, mArmedVegoStyle))
         {
             Application.LoadLevel("levels-sceen");
-            Vehicle_Index = 1;
+            Vechicle_Selection.vehicle_index = Vehicle_Index = 1;
         }
 
         if (GUI.Button(new Rect(w * 0.6f, h * 0.18f, w * mVehicleWidth, h * mVehicleHeight), string.Empty, mArmedBuggyStyle))
         {
             Application.LoadLevel("levels-sceen");
-            Vehicle_Index = 2;
+            Vechicle_Selection.vehicle_index = Vehicle_Index = 2;
         }
 
         if (GUI.Button(new Rect(w * 0.35f, h * 0.56f, w * mVehicleWidth, h * mVehicleHeight), string.Empty, mArmedTruckStyle))
         {
             Application.LoadLevel("levels-sceen");
-            Vehicle_Index = 3;
+            Vechicle_Selection.vehicle_index = Vehicle_Index = 3;
         }
 
-        // Returns to the main menu without changing Vehicle_Index.
+        // Returns to the main menu without changing the choice.
         if (GUI.Button(new Rect(w * 0.12f, h * 0.88f, w * 0.2f, h * 0.1f), "Level", mBackButtonStyle))
             Application.LoadLevel("main-menu");
     }

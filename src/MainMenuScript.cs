@@ -80,6 +80,7 @@ public class MainMenuScript : MonoBehaviour
 
     public virtual void loadDisplayAd()
     {
+        AdService.RequestDisplayAd();
     }
 
     public virtual void Update()
@@ -102,7 +103,7 @@ public class MainMenuScript : MonoBehaviour
             Application.LoadLevel("levels-sceen");
         }
 
-        // Opens the vehicle picker, whose choice is kept in CarSelection.Vehicle_Index.
+        // Opens the vehicle picker, whose choice is kept in Vechicle_Selection.vehicle_index.
         if (GUI.Button(new Rect(w * 0.12f, h * 0.3f, w * mMenuButtonWidth, h * mMenutButtonHeight), "Vehicles", mVehicleMenuStyle))
         {
             audioSource.Play();
