@@ -20,13 +20,13 @@ namespace UnityEngine
         /// <summary>Copies a GameObject, with its components, into the scene at that pose.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag, activeSelf = source.activeSelf };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (Component c in source.components.Where(c => !(c is Transform)))
                 copy.Attach((Component)c.MemberwiseClone());
-            return original is GameObject ? copy : copy.GetComponent(original.GetType());
+            return copy;
         }
     }
 
@@ -149,11 +149,7 @@ namespace UnityEngine
             set { localRotation = parent ? Quaternion.Inverse(parent.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public Vector3 forward
         {
