@@ -25,7 +25,11 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (Component c in source.components.Where(c => !(c is Transform)))
-                copy.Attach((Component)c.MemberwiseClone());
+            {
+                Component clone = copy.Attach((Component)c.MemberwiseClone());
+                if (clone is MonoBehaviour)
+                    ((MonoBehaviour)clone).started = false; // a copied script gets its own Start
+            }
             return copy;
         }
     }
