@@ -73,7 +73,7 @@ public class CarSelection : MonoBehaviour
         }
 
         // Returns to the main menu without changing the choice.
-        if (GUI.Button(new Rect(w * 0.12f, h * 0.88f, w * 0.2f, h * 0.1f), "Level", mBackButtonStyle))
+        if (GUI.Button(new Rect(w * 0.12f, h * 0.88f, w * 0.2f, h * 0.1f), "Back", mBackButtonStyle))
             Application.LoadLevel("main-menu");
     }
 }

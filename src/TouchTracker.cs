@@ -125,7 +125,7 @@ public class TouchTracker
             if (PlayerCar_Script.fingureIdBreak == -1)
                 PlayerCar_Script.fingureIdBreak = touch.fingerId;
         }
-        else
+        else if (PlayerCar_Script.fingureIdBreak == -1)
         {
             player.BrakeButtonPressed = false;
         }

@@ -17,9 +17,10 @@ public class WheelAlignment_Script : MonoBehaviour
 		
 		Vector3 ColliderCenterPoint = CorrespondingCollider.transform.TransformPoint( CorrespondingCollider.center );
 		// The ray reaches one full suspension travel plus the radius. On a miss, the wheel hangs
-		// at full extension. On a hit, its position is left as it is.
+		// at full extension. On a hit, it rests one radius above the ground.
 		if ( Physics.Raycast( ColliderCenterPoint, -CorrespondingCollider.transform.up, out hit, CorrespondingCollider.suspensionDistance + CorrespondingCollider.radius ) )
 		{
+			transform.position = hit.point + (CorrespondingCollider.transform.up * CorrespondingCollider.radius);
 		}	
 		else{
 			transform.position = ColliderCenterPoint - (CorrespondingCollider.transform.up * CorrespondingCollider.suspensionDistance);

@@ -151,13 +151,16 @@ public class GameTests
     }
 
     [Fact]
-    public void WheelsHangWithoutGroundFollowTheSteerAngleAndLeaveSkidMarks()
+    public void WheelsHangWithoutGroundRestOnItFollowTheSteerAngleAndLeaveSkidMarks()
     {
         PlayerCar_Script car = DriveLevelOne();
         Transform wheel = Engine.scene.First(g => g.name == "Wheel0" && g.transform.parent == car.transform).transform;
         car.transform.position = new Vector3(0, 5, 0);
         Run("touch 2 down 200 320", "touch 2 move 260 300");
         Assert.True((wheel.position - new Vector3(-1, 4.3f, 1.5f)).magnitude < 0.01f);
+        car.transform.position = new Vector3(0, 0.8f, 0);
+        Run("wait 0.02");
+        Assert.True((wheel.position - new Vector3(-1, 0.5f, 1.5f)).magnitude < 0.01f);
         Assert.True(car.frontWheels[0].steerAngle > 1);
         Assert.Equal(car.frontWheels[0].steerAngle, wheel.eulerAngles.y, 1);
         car.frontWheels[0].groundHit.sidewaysSlip = 1.9f;
@@ -192,7 +195,8 @@ public class GameTests
         Run("touch 1 up 1150 120");
         Assert.Equal(0f, car.rearWheels[0].motorTorque);
         Assert.Equal(0f, car.rearWheels[0].brakeTorque);
-        Run("touch 4 down 970 120");
+        Run("touch 4 down 970 120", "touch 1 down 1150 120");
+        Assert.True(car.BrakeButtonPressed);
         Assert.True(car.rearWheels[0].brakeTorque > 0);
         Run("touch 4 up 970 120");
         Assert.Equal(0f, car.rearWheels[0].brakeTorque);
