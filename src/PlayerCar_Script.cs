@@ -104,9 +104,10 @@ public class PlayerCar_Script : MonoBehaviour
     {
         bool canDrive = isGo && !ISPaused && !IS_CRASHED && !IS_Level_Completed;
         float brakeTorque = (canDrive && !TouchTracker.brake) ? 0f : maxBrakeTorque;
+        float steerAngle = isSteering ? Mathf.Clamp(steeringTurn(), -maxSteerAngle, maxSteerAngle) : 0f;
         foreach (WheelCollider wheel in frontWheels)
         {
-            wheel.steerAngle = isSteering ? Mathf.Clamp(steeringTurn(), -maxSteerAngle, maxSteerAngle) : 0f;
+            wheel.steerAngle = steerAngle;
             wheel.brakeTorque = brakeTorque;
         }
         foreach (WheelCollider wheel in rearWheels)
