@@ -30,16 +30,16 @@ public class CarSelection : MonoBehaviour
         // in the layout.
         w = Screen.width;
         h = Screen.height;
-        mCarsSelectionBgStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("menu-bg");
-        mVehiclesHeaderStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("levels-header");
-        mArmedVegoStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("vego");
-        mArmedVegoStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("vego");
-        mArmedBuggyStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("Buggy");
-        mArmedBuggyStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("Buggy");
-        mArmedTruckStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("DosserTruck");
-        mArmedTruckStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("DosserTruck");
-        mBackButtonStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("back-button-normal-bg");
-        mBackButtonStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("back-button-hover-bg");
+        mCarsSelectionBgStyle.normal.background = Resources.Load<Texture2D>("menu-bg");
+        mVehiclesHeaderStyle.normal.background = Resources.Load<Texture2D>("levels-header");
+        mArmedVegoStyle.normal.background = Resources.Load<Texture2D>("vego");
+        mArmedVegoStyle.hover.background = Resources.Load<Texture2D>("vego");
+        mArmedBuggyStyle.normal.background = Resources.Load<Texture2D>("Buggy");
+        mArmedBuggyStyle.hover.background = Resources.Load<Texture2D>("Buggy");
+        mArmedTruckStyle.normal.background = Resources.Load<Texture2D>("DosserTruck");
+        mArmedTruckStyle.hover.background = Resources.Load<Texture2D>("DosserTruck");
+        mBackButtonStyle.normal.background = Resources.Load<Texture2D>("back-button-normal-bg");
+        mBackButtonStyle.hover.background = Resources.Load<Texture2D>("back-button-hover-bg");
     }
 
     public virtual void Update()

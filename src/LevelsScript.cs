@@ -46,23 +46,23 @@ public class LevelsScript : MonoBehaviour
         w = Screen.width;
         h = Screen.height;
         isLoading = false;
-        mLevelBgStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("levels-bg");
-        mLevelsHeaderStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("levels-header");
-        mLoading = (Texture2D)Resources.Load<Texture2D>("LOADING");
-        mLevel1Style.normal.background = (Texture2D)Resources.Load<Texture2D>("menu_button_normal");
-        mLevel1Style.hover.background = (Texture2D)Resources.Load<Texture2D>("menu_button_hover");
+        mLevelBgStyle.normal.background = Resources.Load<Texture2D>("levels-bg");
+        mLevelsHeaderStyle.normal.background = Resources.Load<Texture2D>("levels-header");
+        mLoading = Resources.Load<Texture2D>("LOADING");
+        mLevel1Style.normal.background = Resources.Load<Texture2D>("menu_button_normal");
+        mLevel1Style.hover.background = Resources.Load<Texture2D>("menu_button_hover");
         mLevel1Style.fontSize = 30;
         mLevel1Style.fontStyle = FontStyle.Bold;
         mLevel1Style.alignment = TextAnchor.MiddleCenter;
-        mLockLevelStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("lock-level");
+        mLockLevelStyle.normal.background = Resources.Load<Texture2D>("lock-level");
         mLockLevelStyle.fontSize = 30;
         mLockLevelStyle.fontStyle = FontStyle.Bold;
         mLockLevelStyle.alignment = TextAnchor.MiddleCenter;
-        mLockStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("lock");
+        mLockStyle.normal.background = Resources.Load<Texture2D>("lock");
         // This assumes an AudioSource on the same GameObject. Without one, the clip assignment
         // below fails.
         audioSource = transform.gameObject.GetComponent<AudioSource>();
-        audioSource.clip = (AudioClip)(Resources.Load("menu_click") as AudioClip);
+        audioSource.clip = Resources.Load("menu_click") as AudioClip;
         audioSource.loop = false;
         // Must run before the first OnGUI pass, or every level except 1 is drawn locked because
         // the static starts at 0.

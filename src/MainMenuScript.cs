@@ -39,38 +39,38 @@ public class MainMenuScript : MonoBehaviour
         w = Screen.width;
         h = Screen.height;
         IsExit = false;
-        mMenuBgStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("bg_main_menu");
-        ExitDialogTexture = (Texture2D)Resources.Load<Texture2D>("lc-bg");
-        mPlayMenuStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("menu_button_normal");
-        mPlayMenuStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("menu_button_hover");
+        mMenuBgStyle.normal.background = Resources.Load<Texture2D>("bg_main_menu");
+        ExitDialogTexture = Resources.Load<Texture2D>("lc-bg");
+        mPlayMenuStyle.normal.background = Resources.Load<Texture2D>("menu_button_normal");
+        mPlayMenuStyle.hover.background = Resources.Load<Texture2D>("menu_button_hover");
         mPlayMenuStyle.fontSize = 17;
         mPlayMenuStyle.fontStyle = FontStyle.Bold;
         mPlayMenuStyle.alignment = TextAnchor.MiddleCenter;
-        mVehicleMenuStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("menu_button_normal");
-        mVehicleMenuStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("menu_button_hover");
+        mVehicleMenuStyle.normal.background = Resources.Load<Texture2D>("menu_button_normal");
+        mVehicleMenuStyle.hover.background = Resources.Load<Texture2D>("menu_button_hover");
         mVehicleMenuStyle.fontSize = 17;
         mVehicleMenuStyle.alignment = TextAnchor.MiddleCenter;
         mVehicleMenuStyle.fontStyle = FontStyle.Bold;
-        mAboutMenuStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("menu_button_normal");
-        mAboutMenuStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("menu_button_hover");
+        mAboutMenuStyle.normal.background = Resources.Load<Texture2D>("menu_button_normal");
+        mAboutMenuStyle.hover.background = Resources.Load<Texture2D>("menu_button_hover");
         mAboutMenuStyle.fontSize = 17;
         mAboutMenuStyle.fontStyle = FontStyle.Bold;
         mAboutMenuStyle.alignment = TextAnchor.MiddleCenter;
-        mRateMenuStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("menu_button_normal");
-        mRateMenuStyle.hover.background = (Texture2D)Resources.Load<Texture2D>("menu_button_hover");
+        mRateMenuStyle.normal.background = Resources.Load<Texture2D>("menu_button_normal");
+        mRateMenuStyle.hover.background = Resources.Load<Texture2D>("menu_button_hover");
         mRateMenuStyle.fontSize = 17;
         mRateMenuStyle.fontStyle = FontStyle.Bold;
         mRateMenuStyle.alignment = TextAnchor.MiddleCenter;
         // The dialog covers the middle 60% of the screen. On a 1280x720 screen that is (256, 144)
         // with a size of 768x432.
         ExitDialogRect = new Rect(0.2f * w, h * 0.2f, 0.6f * w, 0.6f * h);
-        mExitTextStyle.normal.background = (Texture2D)Resources.Load<Texture2D>("lc_score_bar");
+        mExitTextStyle.normal.background = Resources.Load<Texture2D>("lc_score_bar");
         mExitTextStyle.fontSize = 35;
         mExitTextStyle.normal.textColor = Color.white;
         mExitTextStyle.alignment = TextAnchor.MiddleCenter;
         // This needs an AudioSource on the same GameObject, which every button handler here plays.
         audioSource = transform.gameObject.GetComponent<AudioSource>();
-        audioSource.clip = (AudioClip)(Resources.Load("menu_click") as AudioClip);
+        audioSource.clip = Resources.Load("menu_click") as AudioClip;
     }
 
     public virtual void onModuleFailedEvent()

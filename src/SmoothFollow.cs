@@ -45,7 +45,7 @@ public class SmoothFollow : MonoBehaviour
 
             target = GameObject.FindGameObjectWithTag("Vego").transform;
 
-            mController = (PlayerCar_Script)GameObject.FindGameObjectWithTag("Vego").GetComponent(typeof(PlayerCar_Script));
+            mController = GameObject.FindGameObjectWithTag("Vego").GetComponent<PlayerCar_Script>();
             mController.enabled = true;
 
         }
@@ -58,7 +58,7 @@ public class SmoothFollow : MonoBehaviour
 
             target = GameObject.FindGameObjectWithTag("DosserTruck").transform;
 
-            mController = (PlayerCar_Script)GameObject.FindGameObjectWithTag("DosserTruck").GetComponent(typeof(PlayerCar_Script));
+            mController = GameObject.FindGameObjectWithTag("DosserTruck").GetComponent<PlayerCar_Script>();
             mController.enabled = true;
 
         }
@@ -71,7 +71,7 @@ public class SmoothFollow : MonoBehaviour
 
             target = GameObject.FindGameObjectWithTag("ArmyTruck").transform;
 
-            mController = (PlayerCar_Script)GameObject.FindGameObjectWithTag("ArmyTruck").GetComponent(typeof(PlayerCar_Script));
+            mController = GameObject.FindGameObjectWithTag("ArmyTruck").GetComponent<PlayerCar_Script>();
             mController.enabled = true;
         }
         else if (Vechicle_Selection.vehicle_index == 2)
@@ -83,7 +83,7 @@ public class SmoothFollow : MonoBehaviour
 
             target = GameObject.FindGameObjectWithTag("GunTruck").transform;
 
-            mController = (PlayerCar_Script)GameObject.FindGameObjectWithTag("GunTruck").GetComponent(typeof(PlayerCar_Script));
+            mController = GameObject.FindGameObjectWithTag("GunTruck").GetComponent<PlayerCar_Script>();
             mController.enabled = true;
         }
     }

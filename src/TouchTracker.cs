@@ -48,7 +48,7 @@ public class TouchTracker
         fingerId = firstTouch.fingerId;
         this.firstTouch = firstTouch;
         this.target = transform;
-        this.player = (PlayerCar_Script)transform.GetComponent("PlayerCar_Script");
+        this.player = transform.GetComponent<PlayerCar_Script>();
         
         Begin(firstTouch);
         Update(firstTouch);

@@ -62,7 +62,7 @@ public class Vechicle_Selection : MonoBehaviour
 		mBackButtonStyle.alignment = TextAnchor.MiddleCenter;
 		
 		// Needs an AudioSource on the same object, or the following lines throw.
-		audioSource = ((Component)transform).gameObject.GetComponent<AudioSource>();
+		audioSource = transform.gameObject.GetComponent<AudioSource>();
 		audioSource.clip = Resources.Load("menu_click")as AudioClip;
 		audioSource.loop = false;
 		audioSource.volume = 1;

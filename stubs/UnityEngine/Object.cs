@@ -44,8 +44,6 @@ namespace UnityEngine
         internal override bool exists { get { return gameObject; } }
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
         public void SendMessageUpwards(string methodName, SendMessageOptions options)
         {
@@ -113,9 +111,7 @@ namespace UnityEngine
             return (T)Attach(c);
         }
 
-        public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
+        public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
 
         public void SendMessage(string methodName, params object[] args)
         {
