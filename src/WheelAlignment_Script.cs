@@ -13,7 +13,7 @@ public class WheelAlignment_Script : MonoBehaviour
 	public virtual void  Update()
 	{
 
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		
 		Vector3 ColliderCenterPoint = CorrespondingCollider.transform.TransformPoint( CorrespondingCollider.center );
 		// The ray reaches one full suspension travel plus the radius. On a miss, the wheel hangs
@@ -28,13 +28,13 @@ public class WheelAlignment_Script : MonoBehaviour
 
 		transform.rotation =  CorrespondingCollider.transform.rotation * Quaternion.Euler( RotationValue, CorrespondingCollider.steerAngle, 0 );
 		// rpm × 360° / 60 s gives degrees per second, so 100 rpm spins the wheel 600° each second.
-		RotationValue += CorrespondingCollider.rpm * (6) * Time.deltaTime;
+		RotationValue += CorrespondingCollider.rpm * 6 * Time.deltaTime;
 		
-		WheelHit CorrespondingGroundHit = new WheelHit();
+		WheelHit CorrespondingGroundHit;
 		CorrespondingCollider.GetGroundHit( out CorrespondingGroundHit );
 		
 		// A new SlipPrefab is spawned on every frame the slip stays above 2, not once per skid.
-		if ( Mathf.Abs( CorrespondingGroundHit.sidewaysSlip ) > (2.0) )
+		if ( Mathf.Abs( CorrespondingGroundHit.sidewaysSlip ) > 2.0 )
 		{
 			if ( SlipPrefab )
 				Instantiate( SlipPrefab, CorrespondingGroundHit.point, Quaternion.identity );
