@@ -109,7 +109,7 @@ public class LevelsScript : MonoBehaviour
         if (highest_level_achieved < 2)
         {
             GUI.Box(new Rect(w * 0.42f, h * 0.24f, w * mLevelWidth, h * mLevelHeight), "2", mLockLevelStyle);
-            GUI.Box(new Rect(w * 0.51f, h * 0.33f, w * mLockWidth, h * mLockWidth), string.Empty, mLockStyle);
+            GUI.Box(new Rect(w * 0.51f, h * 0.33f, w * mLockWidth, h * mLockHeight), string.Empty, mLockStyle);
         }
         else if (GUI.Button(new Rect(w * 0.42f, h * 0.24f, w * mLevelWidth, h * mLevelHeight), "2", mLevel1Style) && highest_level_achieved >= 2)
         {
